@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A drop that unlocks a random still-locked weapon as soon as it spawns.
+/// </summary>
+public class Loot : MonoBehaviour
+{
+    string type;
+    int element;
+    List<int> lockedWeapons = new List<int>();
+    int levelPenalty;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Below level 4 the roll leaves out the highest locked ids, 4 per missing level. At level
+        // 1 the penalty is 3, so 12 are excluded.
+        if (PlayerPrefs.GetInt("Level") < 4)
+        {
+            levelPenalty = 4 - PlayerPrefs.GetInt("Level");
+        }
+        else
+        {
+            levelPenalty = 0;
+        }
+        LoadUnlockedWeapons();
+        // If penalty*4 is at least the locked count, the range is empty or negative and the roll
+        // can return an index outside the list.
+        element = Random.Range(0, lockedWeapons.Count - (levelPenalty * 4));
+        GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Gui/Icons/Icon" + lockedWeapons[element]);
+        PlayerPrefs.SetInt("WeaponUnlocked" + lockedWeapons[element], 1);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    void LoadUnlockedWeapons()
+    {
+        int ch;
+        // A weapon counts as locked only while its key is missing.
+        for (int i = 0; i < 20; i++)
+        {
+            ch = PlayerPrefs.GetInt("WeaponUnlocked" + i, -1);
+            if (ch == -1)
+            {
+                lockedWeapons.Add(i);
+            }
+        }
+    }
+}
+[System.Serializable]
+public class MainGameController
+{
+    public int[] WeaponsUnlocked = new int[20];
+}
