@@ -17,8 +17,14 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material material;
+        Material own;
         public Material[] materials;
+
+        public Material material
+        {
+            get { return own ?? (own = new Material { name = "Default" }); }
+            set { own = value; }
+        }
     }
 
     public class SpriteRenderer : Renderer

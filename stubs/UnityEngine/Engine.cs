@@ -38,10 +38,16 @@ namespace UnityEngine
             scenes[name] = build;
         }
 
-        public static void AddPrefab(string path, Func<GameObject> build)
+        /// <summary>Builds a prefab outside the scene; one with a path is what Resources.Load finds there.</summary>
+        public static GameObject AddPrefab(string path, Func<GameObject> build)
         {
             buildingPrefab = true;
-            try { resources[path] = build(); }
+            try
+            {
+                GameObject prefab = build();
+                if (path != null) resources[path] = prefab;
+                return prefab;
+            }
             finally { buildingPrefab = false; }
         }
 
