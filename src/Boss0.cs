@@ -53,6 +53,8 @@ public class Boss0 : MonoBehaviour
             Idle();
         }
 
+        Health();
+
         // While frozen the shot countdown pauses, so freezing delays the next shot rather than
         // skipping it.
         if (!frozen)
