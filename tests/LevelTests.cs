@@ -1,0 +1,107 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelTests
+{
+    // Scene1 from Menu, as the example plays it, with the run that PlayerPrefs holds.
+    static LevelController Level(int level = 0, int ship = 0, params int[] upgrades)
+    {
+        Play.Begin();
+        PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetInt("Ship", ship);
+        foreach (int upgrade in upgrades) PlayerPrefs.SetInt("HavingUpgrade" + upgrade, 1);
+        Play.Run("load Scene1", "frames 1");
+        return Play.Find<LevelController>("GameController");
+    }
+
+    static void StopWaves()
+    {
+        Play.Find<EnemySpawner>("GameController").enabled = false;
+    }
+
+    static GameObject Spawn(string path, float x, float y)
+    {
+        return Object.Instantiate(Resources.Load<GameObject>(path), new Vector3(x, y, 0), new Quaternion(0, 0, 0, 0));
+    }
+
+    static Enemy Cannon(float x, float y)
+    {
+        Enemy cannon = Spawn("Enemies/Enemy1/enemy1", x, y).GetComponent<Enemy>();
+        cannon.cannon = true;
+        Play.Run("frames 1");
+        return cannon;
+    }
+
+    static ShipControl Ship { get { return Play.Find<ShipControl>("Player"); } }
+    static ShipShooting Guns { get { return Play.Find<ShipShooting>("Player"); } }
+    static string Label(string name) { return Play.Find<Text>(name).text; }
+    static GameObject[] Enemies() { return GameObject.FindGameObjectsWithTag("Enemy"); }
+    static int Count(string name) { return Engine.ActiveObjects().Count(go => go.name == name); }
+
+    static void KillAll()
+    {
+        foreach (GameObject enemy in Enemies()) enemy.GetComponent<Enemy>().currentHealth = 0;
+        Play.Run("frames 40");
+    }
+
+    [Fact]
+    public void LevelStartRestoresTheRun()
+    {
+        Play.Begin();
+        PlayerPrefs.SetInt("Level", 5);
+        PlayerPrefs.SetInt("Ship", 2);
+        PlayerPrefs.SetInt("HavingUpgrade0", 1);
+        PlayerPrefs.SetInt("Kills", 5);
+        PlayerPrefs.SetInt("CurrentHealth", 7);
+        PlayerPrefs.SetInt("Ammo1", 3);
+        Play.Run("load Scene1", "frames 1");
+        LevelController lc = Play.Find<LevelController>("GameController");
+        Assert.Equal(new[] { 5, 1, 5 }, new[] { lc.level, lc.loop, lc.kills });
+        Assert.True(lc.playerUpgrades[0]);
+        Assert.Equal(new[] { 16, 7 }, new[] { Ship.maxHealth, Ship.currentHealth });
+        Assert.Equal("Ships/Ship2", Play.Find<SpriteRenderer>("Player").sprite.name);
+        Assert.Equal(new[] { 600, 3, 50, 10 }, Guns.ammo);
+        Assert.Null(Guns.bulletSpawnR);
+        Assert.Equal(new Color32(42, 24, 0, 1), Camera.main.backgroundColor);
+        Assert.True(Play.Logged("interstitial shown"));
+    }
+
+    [Fact]
+    public void ThreeWavesAlongTheirPatternsThenTheBoss()
+    {
+        LevelController lc = Level();
+        Assert.Equal("Wave 1", Label("WaveNumber"));
+        Assert.False(Play.Logged("interstitial"));
+        Guns.enabled = false;
+        Play.Run("frames 450");
+        float[] columns = { 45, 122, 199, 276, 353, 430 };
+        Assert.Equal(6, Enemies().Length);
+        foreach (GameObject enemy in Enemies())
+        {
+            Assert.Equal(700, enemy.transform.position.y);
+            Assert.Contains(columns, x => System.Math.Abs(enemy.transform.position.x - x) <= 4);
+        }
+        foreach (string label in new[] { "Wave 2", "Wave 3" })
+        {
+            KillAll();
+            Assert.Equal(label, Label("WaveNumber"));
+            Play.Run("frames 700");
+        }
+        KillAll();
+        Assert.True(GameObject.Find("boss0").GetComponent<Enemy>().boss1);
+        Assert.True(lc.bossAlive);
+    }
+
+    [Fact]
+    public void EnemiesShootAndDieWithTheirRewards()
+    {
+        LevelController lc = Level(0, 0, 12);
+        for (int i = 0; i < 1200 && lc.kills == 0; i++) Play.Run("frames 1");
+        Assert.Equal(lc.kills, Ship.currentXp);
+        Assert.Equal(lc.kills, Count("explosion(Clone)"));
+        Play.Run("frames 400");
+        Assert.True(Play.Logged("enemy0bullet") || Count("enemy0bullet(Clone)") > 0 || Ship.currentHealth < 12);
+    }
+}
