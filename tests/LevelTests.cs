@@ -104,4 +104,92 @@ public class LevelTests
         Play.Run("frames 400");
         Assert.True(Play.Logged("enemy0bullet") || Count("enemy0bullet(Clone)") > 0 || Ship.currentHealth < 12);
     }
+
+    static GameObject Shot(string path, Vector3 at, int damage)
+    {
+        GameObject shot = Spawn(path, at.x, at.y);
+        if (shot.GetComponent<EnemyBullet>() != null) shot.GetComponent<EnemyBullet>().damage = damage;
+        if (shot.GetComponent<Bullet>() != null) shot.GetComponent<Bullet>().damage = damage;
+        if (shot.GetComponent<EnergyBullet>() != null) shot.GetComponent<EnergyBullet>().damage = damage;
+        return shot;
+    }
+
+    static void Equip(params int[] weapons)
+    {
+        for (int i = 0; i < weapons.Length; i++) PlayerPrefs.SetInt("WeaponInSlot" + (i + 1), weapons[i]);
+    }
+
+    [Fact]
+    public void TheShipMovesLevelsUpTakesHitsAndRevivesOnce()
+    {
+        Level(0, 0, 13);
+        StopWaves();
+        Play.Run("key D 10", "hold 100 300 5", "frames 1");
+        Assert.Equal(270, Ship.transform.position.x);
+        Ship.currentXp = 15;
+        Play.Run("frames 1");
+        Assert.Equal(new[] { 2, 1, 0, 22 }, new[] { Ship.playerLevel, Ship.leveledUp, Ship.currentXp, Ship.maxXp });
+        Shot("Enemies/Enemy0/enemy0bullet", Ship.transform.position, 5);
+        Play.Run("frames 2");
+        Assert.Equal(7, Ship.currentHealth);
+        Assert.Equal(0, Count("enemy0bullet(Clone)"));
+        Shot("Enemies/Enemy0/enemy0bullet", Ship.transform.position, 20);
+        Play.Run("frames 2");
+        Assert.Equal(new[] { 1, 1 }, new[] { Ship.currentHealth, Guns.shieldAmount });
+        Shot("Enemies/Enemy0/enemy0bullet", Ship.transform.position, 20);
+        Play.Run("frames 70");
+        Assert.Equal(new[] { 1, 0 }, new[] { Ship.currentHealth, Guns.shieldAmount });
+        Assert.Null(GameObject.Find("PlayerShield"));
+        Shot("Enemies/Enemy0/enemy0bullet", Ship.transform.position, 20);
+        Play.Run("frames 2");
+        Assert.Equal("ScoreScene", Engine.scene);
+    }
+
+    [Fact]
+    public void ShipFourDodgesSomeBullets()
+    {
+        Level(0, 4);
+        StopWaves();
+        Ship.currentHealth = 100;
+        for (int i = 0; i < 40; i++)
+        {
+            Shot("Enemies/Enemy0/enemy0bullet", Ship.transform.position, 1);
+            Play.Run("frames 1");
+        }
+        Assert.InRange(Ship.currentHealth, 61, 99);
+        Assert.Equal(100 - Ship.currentHealth, 40 - Count("enemy0bullet(Clone)"));
+    }
+
+    [Fact]
+    public void EachWeaponKindFiresAtTheEnemies()
+    {
+        Play.Begin();
+        Equip(16, 17, 14, 15);
+        Play.Run("load Scene1");
+        StopWaves();
+        Enemy cannon = Cannon(240, 600);
+        Ship.currentHealth = 1000;
+        Assert.Equal(10, Count("Bullet(Clone)"));
+        Assert.Equal(800 - 6, Guns.ammo[0]);
+
+        Play.Run("press btnWeapon2", "frames 80");
+        Assert.Equal(60 - 8, Guns.ammo[1]);
+        Assert.True(Play.Logged("DMG: 6"));
+        Assert.True(cannon.currentHealth <= 200 - 3 * 6);
+
+        Play.Run("press btnWeapon3", "frames 2");
+        Laser laser = GameObject.FindGameObjectWithTag("Laser").GetComponent<Laser>();
+        Assert.True(laser.homing);
+        Assert.Equal(600, laser.GetComponent<LineRenderer>().positions[1].y);
+        int health = cannon.currentHealth;
+        Play.Run("frames 30");
+        Assert.InRange(health - cannon.currentHealth, 2, 3);
+
+        Play.Run("press btnWeapon4", "frames 1");
+        Assert.Null(GameObject.FindGameObjectWithTag("Laser"));
+        Assert.Equal(10, Count("FreezingBullet(Clone)"));
+        Assert.Equal(15 - 2, Guns.ammo[3]);
+        Play.Run("frames 100");
+        Assert.True(cannon.frozen);
+    }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        static int count;
-        internal readonly int id = ++count;
         public bool isTrigger;
 
         internal virtual bool Contains(Vector2 point) { return false; }
@@ -76,7 +74,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        internal static readonly HashSet<(int, int)> contacts = new HashSet<(int, int)>();
+        internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         static List<Collider2D> Colliders()
         {
@@ -91,14 +89,14 @@ namespace UnityEngine
                 if (body != null) go.transform.position = go.transform.position + (Vector3)body.velocity * Time.deltaTime;
             }
             List<Collider2D> colliders = Colliders().Where(c => !c.isTrigger).ToList();
-            HashSet<(int, int)> now = new HashSet<(int, int)>();
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
-                    (int, int) key = (a.id, b.id);
+                    (Collider2D, Collider2D) key = (a, b);
                     now.Add(key);
                     string message = contacts.Contains(key) ? "OnCollisionStay2D" : "OnCollisionEnter2D";
                     Engine.SendMessage(a.gameObject, message, new Collision2D(b));
