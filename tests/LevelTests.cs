@@ -192,4 +192,52 @@ public class LevelTests
         Play.Run("frames 100");
         Assert.True(cannon.frozen);
     }
+
+    [Fact]
+    public void HudShowsTheShipAndSwitchesWeapons()
+    {
+        Level();
+        StopWaves();
+        Ship.currentHealth = 6;
+        Ship.currentXp = 3;
+        Guns.ammo[1] = 15;
+        Play.Run("press btnWeapon2", "frames 1");
+        Assert.Equal("6/12", Label("Health"));
+        Assert.Equal(new[] { 0.5f, 0.2f, 0.25f }, new[] { Play.Find<Image>("HealthBar").fillAmount, Play.Find<Image>("XpBar").fillAmount, Play.Find<Image>("AmmoBar2").fillAmount });
+        Assert.Equal(1, Guns.currentWeapon);
+        Assert.Equal(180, GameObject.Find("ImgWeaponSelected").transform.position.x);
+        string[] keys = { "Slash", "Period", "Comma", "M" };
+        for (int i = 0; i < 4; i++)
+        {
+            Play.Run("key " + keys[i]);
+            Assert.Equal(3 - i, Guns.currentWeapon);
+        }
+        Assert.Equal(60, GameObject.Find("ImgWeaponSelected").transform.position.x);
+    }
+
+    [Fact]
+    public void DropsFallAndRefillUpToTheMaximum()
+    {
+        Level();
+        StopWaves();
+        Drop drop = Resources.Load<Enemy>("Enemies/Enemy0/enemy0").drop.GetComponent<Drop>();
+        Drop ammo = Object.Instantiate(drop, new Vector3(Ship.transform.position.x, 400, 0), Quaternion.identity);
+        Play.Run("frames 1");
+        Assert.Equal(394, ammo.transform.position.y);
+        ammo.type = 1;
+        Guns.ammo[1] = 10;
+        Play.Run("frames 30");
+        Assert.Equal(20, Guns.ammo[1]);
+        Assert.True(Play.Logged("audio: Sounds/Pickup"));
+        Assert.Null(GameObject.Find("drop(Clone)"));
+
+        Drop[] full = { Object.Instantiate(drop, Ship.transform.position + new Vector3(0, 100, 0), Quaternion.identity), Object.Instantiate(drop, Ship.transform.position + new Vector3(0, 100, 0), Quaternion.identity) };
+        Play.Run("frames 1");
+        full[0].type = 0;
+        full[1].type = 4;
+        Guns.ammo[0] = 790;
+        Ship.currentHealth = 11;
+        Play.Run("frames 20");
+        Assert.Equal(new[] { 800, 12 }, new[] { Guns.ammo[0], Ship.currentHealth });
+    }
 }
