@@ -240,4 +240,259 @@ public class LevelTests
         Play.Run("frames 20");
         Assert.Equal(new[] { 800, 12 }, new[] { Guns.ammo[0], Ship.currentHealth });
     }
+
+    [Fact]
+    public void TheGateOpensToTheGreatCannonWhoseEndEndsTheLevel()
+    {
+        Play.Begin();
+        PlayerPrefs.SetInt("Level", 1);
+        Play.Run("load Scene1");
+        Play.Find<EnemySpawner>("GameController").testing = true;
+        Play.Run("frames 40");
+        Guns.enabled = false;
+        Assert.Equal(440, GameObject.Find("boss1gate(Clone)").transform.position.y);
+        Enemy[] cannons = Enemies().Select(go => go.GetComponent<Enemy>()).ToArray();
+        Assert.Equal(2, cannons.Count(cannon => cannon.cannon));
+        Assert.Equal("200/200", Label("BossHealth"));
+        cannons[0].currentHealth -= 10;
+        Play.Run("frames 1");
+        Assert.Equal("190/200", Label("BossHealth"));
+        Assert.Equal(0.95f, Play.Find<Image>("BossHealthBar").fillAmount);
+        KillAll();
+        Assert.Null(GameObject.Find("boss1greatcannon(Clone)"));
+        Play.Run("frames 60");
+        Enemy great = GameObject.Find("boss1greatcannon(Clone)").GetComponent<Enemy>();
+        Assert.True(great.greatCannon);
+        Assert.Equal(new Vector3(240, 692, 0), great.transform.position);
+        Assert.Equal("100/100", Label("BossHealth"));
+        great.currentHealth = 0;
+        Play.Run("frames 40");
+        Assert.Equal("ChestScene", Engine.scene);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+    }
+
+    [Fact]
+    public void EndLevelSavesTheRunAndOpensTheChest()
+    {
+        LevelController lc = Level();
+        StopWaves();
+        Guns.enabled = false;
+        Enemy boss = Spawn("Enemies/Boss0/boss0", 240, 700).GetComponent<Enemy>();
+        boss.boss1 = true;
+        Play.Run("frames 1");
+        lc.kills = 3;
+        Ship.currentXp = 7;
+        Ship.currentHealth = 9;
+        Ship.leveledUp = 2;
+        Guns.ammo = new[] { 500, 30, 20, 4 };
+        boss.currentHealth = 0;
+        Play.Run("frames 40");
+        Assert.Equal("ChestScene", Engine.scene);
+        string[] keys = { "Level", "Kills", "CurrentExp", "LeveledTimes", "CurrentHealth", "Ammo0", "Ammo1", "Ammo2", "Ammo3" };
+        Assert.Equal(new[] { 1, 4, 8, 2, 9, 500, 30, 20, 4 }, keys.Select(key => PlayerPrefs.GetInt(key)));
+    }
+
+    [Fact]
+    public void DeathOpensTheScoreScreenEscapeTheMenuAndQuittingResetsTheRun()
+    {
+        LevelController lc = Level(2, 0, 5);
+        lc.kills = 6;
+        Ship.currentHealth = 0;
+        Play.Run("frames 1");
+        Assert.Equal("ScoreScene", Engine.scene);
+        Assert.Equal(new[] { 1, 0, 6 }, new[] { PlayerPrefs.GetInt("PlayerLevel"), PlayerPrefs.GetInt("CurrentExp"), PlayerPrefs.GetInt("Kills") });
+
+        Level(2, 0, 5);
+        Play.Run("key Escape");
+        Assert.Equal("Menu", Engine.scene);
+
+        Level(2, 0, 5);
+        Engine.Quit();
+        Assert.Equal(new[] { -1, 0, 1 }, new[] { PlayerPrefs.GetInt("HavingUpgrade5"), PlayerPrefs.GetInt("Level"), PlayerPrefs.GetInt("PlayerLevel") });
+    }
+
+    [Fact]
+    public void Boss0EntersSwaysFiresFreezesAndDies()
+    {
+        Level();
+        StopWaves();
+        Ship.currentHealth = 1000;
+        GameObject go = new GameObject("Boss0");
+        go.transform.position = new Vector3(240, 705, 0);
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().size = new Vector2(96, 64);
+        Boss0 boss = go.AddComponent<Boss0>();
+        Play.Run("frames 5");
+        Assert.Equal(700, go.transform.position.y);
+        Play.Run("frames 40");
+        Assert.NotEqual(240, go.transform.position.x);
+        Shot("Weapons/Type 1/Bullet", go.transform.position, 30);
+        GameObject freezing = Spawn("Weapons/Type 4/FreezingBullet", go.transform.position.x, go.transform.position.y);
+        Play.Run("frames 3");
+        Object.Destroy(freezing);
+        Assert.Equal(69, boss.health);
+        Assert.True(boss.frozen);
+        int shots = 0;
+        for (int i = 0; i < 80 && shots == 0; i++)
+        {
+            Play.Run("frames 10");
+            shots = Count("enemy0bullet(Clone)");
+        }
+        Assert.True(shots > 0);
+        boss.health = 0;
+        Play.Run("frames 1");
+        Assert.True(boss.dead);
+        Assert.True(go.GetComponent<BoxCollider2D>().isTrigger);
+    }
+
+    [Fact]
+    public void BossesTakeDoubleDamageOnlyFromFlaggedShots()
+    {
+        Level(1);
+        StopWaves();
+        Guns.enabled = false;
+        Enemy cannon = Cannon(100, 600);
+        Assert.Equal(100, cannon.currentHealth);
+        Shot("Weapons/Type 1/Bullet", cannon.transform.position, 3).GetComponent<Bullet>().bossDoubleDamage = true;
+        Play.Run("frames 1");
+        Assert.Equal(94, cannon.currentHealth);
+        Shot("Weapons/Type 1/Bullet", cannon.transform.position, 3);
+        Play.Run("frames 1");
+        Assert.Equal(91, cannon.currentHealth);
+        Explosion explosion = Spawn("Weapons/Type 2/explosion", 100, 600).GetComponent<Explosion>();
+        explosion.damage = 2;
+        explosion.bossDoubleDamage = true;
+        Play.Run("frames 1");
+        Assert.Equal(87, cannon.currentHealth);
+
+        Enemy enemy = Spawn("Enemies/Enemy1/enemy1", 300, 400).GetComponent<Enemy>();
+        Play.Run("frames 1");
+        Shot("Weapons/Type 1/Bullet", enemy.transform.position, 3).GetComponent<Bullet>().bossDoubleDamage = true;
+        Play.Run("frames 1");
+        Assert.Equal(7, enemy.currentHealth);
+    }
+
+    [Fact]
+    public void LaserEnergyAndFreezingHitsShareOneTenFrameTick()
+    {
+        Level(1);
+        StopWaves();
+        Guns.enabled = false;
+        Ship.currentHealth = 1000;
+        Enemy cannon = Cannon(240, 600);
+        Spawn("Weapons/Type 3/Laser", 240, 300).GetComponent<Laser>().damage = 1;
+        Shot("Weapons/Type 3/EnergyBullet", cannon.transform.position, 1);
+        Spawn("Weapons/Type 4/FreezingBullet", 240, 600);
+        Play.Run("frames 31");
+        Assert.Equal(100 - 3, cannon.currentHealth);
+    }
+
+    [Fact]
+    public void LevelUpCarriesTheRestOverOneLevelAFrame()
+    {
+        Level();
+        StopWaves();
+        Ship.currentXp = 40;
+        Play.Run("frames 1");
+        Assert.Equal(new[] { 25, 22, 2 }, new[] { Ship.currentXp, Ship.maxXp, Ship.playerLevel });
+        Play.Run("frames 1");
+        Assert.Equal(new[] { 3, 33, 3, 2 }, new[] { Ship.currentXp, Ship.maxXp, Ship.playerLevel, Ship.leveledUp });
+        Assert.Equal(3, PlayerPrefs.GetInt("PlayerLevel"));
+    }
+
+    [Theory]
+    [InlineData(0, -1, 75 - 6)]
+    [InlineData(0, 6, 75 - 4)]
+    [InlineData(2, -1, 50 - 3)]
+    public void TwoGunsPayTwiceAndEnergySavingPaysLess(int ship, int upgrade, int ammoLeft)
+    {
+        Play.Begin();
+        Equip(6);
+        PlayerPrefs.SetInt("Ship", ship);
+        PlayerPrefs.SetInt("HavingUpgrade" + upgrade, 1);
+        Play.Run("load Scene1");
+        StopWaves();
+        Cannon(100, 600);
+        Assert.Equal(ammoLeft, Guns.ammo[2]);
+        Assert.Equal(ship == 0 ? 2 : 1, Count("EnergyBullet(Clone)"));
+    }
+
+    [Fact]
+    public void ShortAmmoIsBoughtWithHealthOnlyWithTheUpgrade()
+    {
+        foreach (bool upgrade in new[] { true, false })
+        {
+            Play.Begin();
+            Equip(6);
+            PlayerPrefs.SetInt("Ammo2", 2);
+            if (upgrade) PlayerPrefs.SetInt("HavingUpgrade17", 1);
+            Play.Run("load Scene1");
+            StopWaves();
+            Cannon(100, 600);
+            Assert.Equal(upgrade ? new[] { 11, 17 } : new[] { 12, 2 }, new[] { Ship.currentHealth, Guns.ammo[2] });
+            Assert.Equal(0, Count("EnergyBullet(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void GeneratedAmmoStopsAtTheMaximum()
+    {
+        Play.Begin();
+        Equip(7);
+        PlayerPrefs.SetInt("HavingUpgrade7", 1);
+        int[] max = { 800, 60, 75, 15 };
+        for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("Ammo" + i, max[i] - 1);
+        PlayerPrefs.SetInt("Ammo3", 5);
+        Play.Run("load Scene1", "frames 1");
+        Assert.Equal(4, Guns.ammo[3]);
+        Assert.Equal(1, Enumerable.Range(0, 3).Count(i => Guns.ammo[i] == max[i]));
+        Assert.Equal(2, Enumerable.Range(0, 3).Count(i => Guns.ammo[i] == max[i] - 1));
+
+        LevelController lc = Level(0, 0, 14);
+        StopWaves();
+        Guns.ammo = new[] { 799, 59, 74, 14 };
+        for (int i = 0; i < 30; i++) Spawn("Enemies/Enemy0/enemy0", 40 + 13 * i, 500);
+        Play.Run("frames 1");
+        KillAll();
+        Assert.Equal(30, lc.kills);
+        Assert.All(Enumerable.Range(0, 4), i => Assert.InRange(Guns.ammo[i], max[i] - 1, max[i]));
+        Assert.Contains(Enumerable.Range(0, 4), i => Guns.ammo[i] == max[i]);
+    }
+
+    [Fact]
+    public void UtilitiesRepairShieldAndBoostTheNextShot()
+    {
+        Play.Begin();
+        Equip(3, 0, 11, 19);
+        PlayerPrefs.SetInt("HavingUpgrade7", 1);
+        PlayerPrefs.SetInt("CurrentHealth", 11);
+        Play.Run("load Scene1", "frames 1");
+        StopWaves();
+        Cannon(100, 600);
+        Assert.Equal(new[] { 12, 14 }, new[] { Ship.currentHealth, Guns.ammo[3] });
+        Play.Run("press btnWeapon3");
+        Assert.Equal(11, Guns.ammo[3]);
+        Assert.Equal(1, Guns.shieldAmount);
+        Assert.NotNull(GameObject.Find("PlayerShield"));
+        Play.Run("press btnWeapon4", "press btnWeapon2");
+        Assert.Equal(6, Guns.ammo[3]);
+        Assert.All(Engine.ActiveObjects().Where(go => go.name == "Bullet(Clone)"), go => Assert.Equal(8, go.GetComponent<Bullet>().damage));
+        Assert.Equal(2, Count("Bullet(Clone)"));
+    }
+
+    [Fact]
+    public void BurstWeaponsFireThreeShotsApart()
+    {
+        Play.Begin();
+        Equip(0, 5);
+        Play.Run("load Scene1");
+        StopWaves();
+        Ship.currentHealth = 1000;
+        Cannon(100, 600);
+        Play.Run("press btnWeapon2", "frames 6");
+        Assert.Equal(2, Count("Rocket2(Clone)"));
+        Play.Run("frames 14");
+        Assert.Equal(6, Count("Rocket2(Clone)"));
+        Assert.Equal(60 - 6, Guns.ammo[1]);
+    }
 }
