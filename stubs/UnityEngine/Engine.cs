@@ -370,7 +370,6 @@ namespace UnityEngine
     public static class Time
     {
         public const float deltaTime = 1f / 60f;
-        public static float time { get { return Engine.time; } }
     }
 
     public static class Debug
@@ -395,11 +394,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : generator.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)generator.NextDouble() * (max - min);
         }
     }
 
