@@ -111,6 +111,8 @@ namespace UnityEngine
                 transform.local = old.local;
                 transform.localRotation = old.localRotation;
                 transform.localScale = old.localScale;
+                foreach (Transform child in old.children) child.parentTransform = transform;
+                if (old.parentTransform != null) old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = transform;
                 go.components[go.components.IndexOf(old)] = transform;
                 transform.gameObject = go;
                 go.transform = transform;
