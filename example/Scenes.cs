@@ -38,11 +38,9 @@ public static class Scenes
         return box;
     }
 
-    static T Art<T>(GameObject go, string path) where T : Renderer
+    static void Art(GameObject go, string path)
     {
-        T renderer = go.AddComponent<T>();
-        if (renderer is SpriteRenderer sprite) sprite.sprite = Resources.Load<Sprite>(path);
-        return renderer;
+        go.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(path);
     }
 
     static GameObject Ui(string name, float x, float y)
@@ -180,7 +178,7 @@ public static class Scenes
         ChestController controller = chest.AddComponent<ChestController>();
         chest.AddComponent<chest>();
         chest.AddComponent<Animator>();
-        Art<SpriteRenderer>(chest, "Loot/chest");
+        Art(chest, "Loot/chest");
         controller.btnOpen = Button("btnOpen", 240, 150);
         controller.btnAccept = Button("btnAccept", 240, 60);
         Text("Text", 240, 600).text = "Open the chest";
@@ -212,7 +210,7 @@ public static class Scenes
             GameObject ship = Make("shipBase", 0, 0, "Player");
             ship.AddComponent<ShipControl>();
             ship.AddComponent<ShipShooting>();
-            Art<SpriteRenderer>(ship, "Ships/Ship0");
+            Art(ship, "Ships/Ship0");
             ship.AddComponent<Rigidbody2D>();
             Box(ship, 48, 48);
             return ship;
@@ -234,7 +232,7 @@ public static class Scenes
         {
             GameObject explosion = Make("explosion", 0, 0, "Explosion");
             explosion.AddComponent<Explosion>();
-            Art<SpriteRenderer>(explosion, "Weapons/Type 2/explosion");
+            Art(explosion, "Weapons/Type 2/explosion");
             Box(explosion, 64, 64);
             return explosion;
         });
@@ -242,7 +240,7 @@ public static class Scenes
         {
             GameObject laser = Make("Laser", 0, 0, "Laser");
             laser.AddComponent<Laser>();
-            Art<LineRenderer>(laser, null).materials = new[] { Resources.Load<Material>("Materials/LaserGreen") };
+            laser.AddComponent<LineRenderer>().materials = new[] { Resources.Load<Material>("Materials/LaserGreen") };
             Box(laser, 8, 616);
             return laser;
         });
@@ -286,7 +284,7 @@ public static class Scenes
             GameObject gate = Make("boss1gate", 0, 0);
             gate.AddComponent<boss1gate>();
             gate.AddComponent<Animator>();
-            Art<SpriteRenderer>(gate, "Enemies/Boss1/boss1gate");
+            Art(gate, "Enemies/Boss1/boss1gate");
             foreach (float side in new[] { -120f, 120f })
             {
                 GameObject cannon = AlienObject(side < 0 ? "left" : "right", drop, 48, 48);
@@ -301,7 +299,7 @@ public static class Scenes
             GameObject cannon = Make("boss1greatcannon", 0, 0, "Enemy");
             cannon.AddComponent<Enemy>().drop = drop;
             cannon.AddComponent<Animator>();
-            Art<SpriteRenderer>(cannon, "Enemies/Boss1/boss1greatcannon");
+            Art(cannon, "Enemies/Boss1/boss1greatcannon");
             Box(cannon, 96, 96);
             return cannon;
         });
@@ -334,7 +332,7 @@ public static class Scenes
         return Engine.AddPrefab(path, () =>
         {
             GameObject shot = Make(path.Substring(path.LastIndexOf('/') + 1), 0, 0, tag);
-            Art<SpriteRenderer>(shot, path);
+            Art(shot, path);
             shot.AddComponent<Rigidbody2D>();
             Box(shot, width, height);
             return shot;
@@ -351,7 +349,7 @@ public static class Scenes
         GameObject alien = Make(name, 0, 0, "Enemy");
         alien.AddComponent<Enemy>().drop = drop;
         alien.AddComponent<Animator>();
-        Art<SpriteRenderer>(alien, "Enemies/" + name);
+        Art(alien, "Enemies/" + name);
         Box(alien, width, height);
         alien.AddComponent<Rigidbody2D>();
         return alien;
