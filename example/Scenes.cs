@@ -311,13 +311,14 @@ public static class Scenes
             return loot;
         });
 
-        // Each dead animation ends by sending Destroy; the opening gate sends SpawnGreatCannon.
+        // Each dead animation ends by sending Destroy; the opening gate sends SpawnGreatCannon, the opening chest DestroyChest.
         foreach (string path in new[] { "Enemy0/enemy0dead_ac", "Enemy1/enemy1dead_ac", "Enemy2/enemy2dead_ac", "Enemy3/enemy3dead_ac",
             "Boss0/boss0dead_ac", "Boss1/boss1dead_ac", "Boss2/boss2dead_ac", "Boss3/boss3dead_ac", "Boss1/boss1greadcannondead_ac" })
         {
             Engine.AddController("Enemies/" + path, (0.5f, "Destroy"));
         }
         Engine.AddController("Enemies/Boss1/boss1gateopen_ac", (1f, "SpawnGreatCannon"));
+        Engine.AddController("Loot/chest_ac", (1f, "DestroyChest"));
     }
 
     static GameObject Emitter(string name)

@@ -87,6 +87,9 @@ public class MenuTests
         Assert.Single(unlocked);
         Assert.InRange(unlocked[0], 0, 7);
         Assert.Equal("Gui/Icons/Icon" + unlocked[0], Play.Find<SpriteRenderer>("loot(Clone)").sprite.name);
+        Assert.NotNull(GameObject.Find("Chest"));
+        Play.Run("frames 70");
+        Assert.Null(GameObject.Find("Chest"));
         Play.Run("press btnAccept", "frames 1");
         Assert.Equal("UpgradeScene", Engine.scene);
 
