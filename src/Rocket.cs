@@ -30,14 +30,15 @@ public class Rocket : MonoBehaviour
             exploded = true;
             // A nuke scatters four more explosions around the first one.
             int explosions = nuke ? 5 : 1;
+            //upgrade 6, bigger explosions
+            bool bigger = GameObject.FindGameObjectWithTag("GameController").GetComponent<LevelController>().playerUpgrades[5];
             for (int i = 0; i < explosions; i++)
             {
                 Vector3 offset = i == 0 ? Vector3.zero : Quaternion.Euler(0, 0, 90 * i) * new Vector3(40, 0, 0);
                 GameObject explosion = Instantiate(Resources.Load<GameObject>("Weapons/Type 2/explosion"), transform.position + offset, Quaternion.identity);
                 explosion.GetComponent<Explosion>().damage = damage;
                 explosion.GetComponent<Explosion>().bossDoubleDamage = bossDoubleDamage;
-                //upgrade 6, bigger explosions
-                if (GameObject.FindGameObjectWithTag("GameController").GetComponent<LevelController>().playerUpgrades[5])
+                if (bigger)
                 {
                     explosion.transform.localScale = explosion.transform.localScale * 2;
                 }
