@@ -43,6 +43,9 @@ public class Boss0 : MonoBehaviour
 
     void Update()
     {
+        // A dead boss stands still and holds fire.
+        if (dead) return;
+
         //first enter
         if (transform.position.y > 700)
         {
@@ -57,7 +60,7 @@ public class Boss0 : MonoBehaviour
 
         // While frozen the shot countdown pauses, so freezing delays the next shot rather than
         // skipping it.
-        if (!frozen)
+        if (!frozen && !dead)
         {
             if (shootDelay <= 0)
             {

@@ -96,6 +96,8 @@ public class Enemy : MonoBehaviour {
             CreateEnemyBasedOnLevel();
             created = true;
         }
+        // A dying enemy stands still and holds fire until its dead animation removes it.
+        if (dead) return;
 
         // At offsets 0, 2 and 3 within the loop, bosses enter from above and drop 3 units per
         // frame until y is at most 630. That is the height below which Idle starts swaying them.
@@ -127,7 +129,7 @@ public class Enemy : MonoBehaviour {
 
 		// While frozen, no new shots start and the boss2 spawn timer pauses. Movement continues,
 		// and shot series already running still finish.
-		if(!frozen)
+		if(!frozen && !dead)
 		{
 			if (shootDelay <= 0)
 			{

@@ -14,13 +14,13 @@ public class EnemyController : MonoBehaviour {
 	RuntimeAnimatorController[] deadAnimations = new RuntimeAnimatorController[10];
 
 	/// <summary>
-	/// Sprites, projectiles and dead animators must load before the list below reads them.
-	/// LoadAnimations is never called here, so every animator entry passed in is null.
+	/// Sprites, projectiles and animators must load before the list below reads them.
 	/// </summary>
 	void Awake(){
 		LoadSprites ();
 		CreatePatterns ();
 		LoadProjectiles ();
+		LoadAnimations ();
 		LoadDeadAnimations ();
 
 		// List index is the enemy id, so entries must stay in this order: even indices are regular
@@ -63,8 +63,7 @@ public class EnemyController : MonoBehaviour {
 		deadAnimations [9] = Resources.Load<RuntimeAnimatorController> ("Enemies/Enemy0/enemy0dead_ac");
 	}
 	/// <summary>
-	/// Slots 3, 7, 8 and 9 stay null, and slot 6 is loaded twice, so the second load replaces the
-	/// enemy 3 sprite with the boss 3 one.
+	/// Slots 3, 8 and 9 stay null.
 	/// </summary>
 	void LoadSprites(){
 		sprites [0] = Resources.Load<Sprite> ("Enemies/Enemy0/enemy0");
@@ -73,7 +72,7 @@ public class EnemyController : MonoBehaviour {
 		sprites [4] = Resources.Load<Sprite> ("Enemies/Enemy2/enemy2");
 		sprites [5] = Resources.Load<Sprite> ("Enemies/Boss2/boss2");
 		sprites [6] = Resources.Load<Sprite> ("Enemies/Enemy3/enemy3");
-		sprites [6] = Resources.Load<Sprite> ("Enemies/Boss3/boss3");
+		sprites [7] = Resources.Load<Sprite> ("Enemies/Boss3/boss3");
 	}
 	/// <summary>
 	/// Only slots 0 to 3 are filled; higher indices stay null.

@@ -25,9 +25,10 @@ public class Loot : MonoBehaviour
             levelPenalty = 0;
         }
         LoadUnlockedWeapons();
-        // If penalty*4 is at least the locked count, the range is empty or negative and the roll
-        // can return an index outside the list.
-        element = Random.Range(0, lockedWeapons.Count - (levelPenalty * 4));
+        // With every weapon unlocked there is nothing to give. If penalty*4 is at least the locked
+        // count, only the lowest locked id is left in the roll.
+        if (lockedWeapons.Count == 0) return;
+        element = Random.Range(0, Mathf.Max(1, lockedWeapons.Count - (levelPenalty * 4)));
         GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Gui/Icons/Icon" + lockedWeapons[element]);
         PlayerPrefs.SetInt("WeaponUnlocked" + lockedWeapons[element], 1);
     }

@@ -507,7 +507,7 @@ public class ShipShooting : MonoBehaviour {
     /// <summary>
     /// Counts one slot down by one per frame. When it passes below 0 it reloads from
     /// bulletTimerMax, and a shot fires on the frame it reads 0. A slot with max M therefore fires
-    /// every M + 1 frames.
+    /// every M + 1 frames, and every frame when M is below 0.
     /// </summary>
     int TimerUpdate (int currentWeapon) {
         int bulletTimer = 0;
@@ -556,7 +556,7 @@ public class ShipShooting : MonoBehaviour {
         // bulletTimerMax is recomputed every frame, but a new value only takes effect here, on the
         // next reload.
         if (this.bulletTimer[currentWeapon] <= -1) {
-            this.bulletTimer[currentWeapon] = bulletTimerMax[currentWeapon];
+            this.bulletTimer[currentWeapon] = Mathf.Max (0, bulletTimerMax[currentWeapon]);
         }
 
         bulletTimer = this.bulletTimer[currentWeapon];

@@ -32,8 +32,7 @@ public class UpgradeSelectController : MonoBehaviour
         LoadAvailableUpgrades();
 
         btnAccept.GetComponent<Button>().onClick.AddListener(Accept);
-        // ChooseUpgrades needs at least three unowned ids. With fewer, its retry loops never end,
-        // and with none Random.Range(0, 0) returns 0 and the index is out of range.
+        // With fewer than three unowned ids some slots repeat one, and with none nothing is offered.
         ChooseUpgrades();
     }
 
@@ -161,19 +160,20 @@ public class UpgradeSelectController : MonoBehaviour
     void ChooseUpgrades()
     {
         // The first pick is free. The later ones retry until they differ, giving three distinct
-        // upgrades.
+        // upgrades when the pool holds three.
+        if (avalibleUpdates.Length == 0) return;
         threeUpgrades[0] = avalibleUpdates[Random.Range(0, avalibleUpdates.Length)];
 
 
         do
         {
             threeUpgrades[1] = avalibleUpdates[Random.Range(0, avalibleUpdates.Length)];
-        } while (threeUpgrades[1] == threeUpgrades[0]);
+        } while (threeUpgrades[1] == threeUpgrades[0] && avalibleUpdates.Length > 1);
 
         do
         {
             threeUpgrades[2] = avalibleUpdates[Random.Range(0, avalibleUpdates.Length)];
-        } while (threeUpgrades[2] == threeUpgrades[0] || threeUpgrades[2] == threeUpgrades[1]);
+        } while ((threeUpgrades[2] == threeUpgrades[0] || threeUpgrades[2] == threeUpgrades[1]) && avalibleUpdates.Length > 2);
 
         Debug.Log("upgrades:" + threeUpgrades[0] + "'" + threeUpgrades[1] + "'" + threeUpgrades[2]);
     }

@@ -83,6 +83,11 @@ public class LevelTests
             Assert.Equal(700, enemy.transform.position.y);
             Assert.Contains(columns, x => System.Math.Abs(enemy.transform.position.x - x) <= 4);
         }
+        GameObject dying = Enemies()[0];
+        Vector3 at = dying.transform.position;
+        dying.GetComponent<Enemy>().currentHealth = 0;
+        Play.Run("frames 20");
+        Assert.Equal(at, dying.transform.position);
         foreach (string label in new[] { "Wave 2", "Wave 3" })
         {
             KillAll();
@@ -91,6 +96,7 @@ public class LevelTests
         }
         KillAll();
         Assert.True(GameObject.Find("boss0").GetComponent<Enemy>().boss1);
+        Assert.Equal("Enemies/Boss0/boss0_ac", GameObject.Find("boss0").GetComponent<Animator>().runtimeAnimatorController.name);
         Assert.True(lc.bossAlive);
     }
 
@@ -343,6 +349,9 @@ public class LevelTests
         Play.Run("frames 1");
         Assert.True(boss.dead);
         Assert.True(go.GetComponent<BoxCollider2D>().isTrigger);
+        Vector3 at = go.transform.position;
+        Play.Run("frames 20");
+        Assert.Equal(at, go.transform.position);
     }
 
     [Fact]

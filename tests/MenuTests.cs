@@ -96,6 +96,10 @@ public class MenuTests
         PlayerPrefs.SetInt("LeveledTimes", 0);
         Play.Run("load ChestScene", "press btnOpen", "press btnAccept");
         Assert.Equal("WeaponSelect", Engine.scene);
+
+        for (int i = 0; i < 20; i++) PlayerPrefs.SetInt("WeaponUnlocked" + i, 1);
+        Play.Run("load ChestScene", "press btnOpen", "frames 1");
+        Assert.False(Play.Logged("Exception"));
     }
 
     static int[] Offered()
@@ -125,6 +129,7 @@ public class MenuTests
     [Theory]
     [InlineData(new[] { 3, 7, 11 })]
     [InlineData(new[] { 0, 5, 9 })]
+    [InlineData(new[] { 4, 12 })]
     public void TheUpgradeOfferLeavesOutOwnedOnes(int[] notOwned)
     {
         Play.Begin();
@@ -133,7 +138,7 @@ public class MenuTests
             if (!notOwned.Contains(i)) PlayerPrefs.SetInt("HavingUpgrade" + i, 1);
         }
         Play.Run("load UpgradeScene", "frames 1");
-        Assert.Equal(notOwned, Offered().OrderBy(i => i));
+        Assert.Equal(notOwned, Offered().Distinct().OrderBy(i => i));
     }
 
     [Fact]

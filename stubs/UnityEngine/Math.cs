@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types: Vector2, Vector3, Quaternion, Color and Color32.
+// Stand-in for Unity's math types: Vector2, Vector3, Quaternion, Color, Color32 and Mathf.
 using System;
 
 namespace UnityEngine
@@ -129,5 +129,10 @@ namespace UnityEngine
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+    }
+
+    public static class Mathf
+    {
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 }
