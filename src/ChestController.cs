@@ -27,7 +27,7 @@ public class ChestController : MonoBehaviour {
 			opened = true;
 			Vector3 lootPos = new Vector3 (transform.position.x, transform.position.y + 10, 9);
 
-			loot = (GameObject)Instantiate (Resources.Load<GameObject> ("Loot/loot"), lootPos, transform.rotation);
+			loot = Instantiate (Resources.Load<GameObject> ("Loot/loot"), lootPos, transform.rotation);
 
 			Destroy (GameObject.Find ("Text"));
 			GameObject.Find ("Chest").GetComponent<Animator> ().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController> ("Loot/chest_ac");

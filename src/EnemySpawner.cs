@@ -116,7 +116,7 @@ public class EnemySpawner : MonoBehaviour {
 		bossSpawned = true;
 		Vector3 spawn = new Vector3 (240f, 1000f, 5);
 		// Throws if the stage index falls outside 0 to 3.
-		GameObject boss = (GameObject)Instantiate (bosses[level - 4 * lc.loop], spawn, gameObject.transform.rotation);
+		GameObject boss = Instantiate (bosses[level - 4 * lc.loop], spawn, gameObject.transform.rotation);
 		if (level - 4 * lc.loop == 0) {
 			boss.GetComponent<Enemy> ().boss1 = true;
 		}
@@ -133,7 +133,7 @@ public class EnemySpawner : MonoBehaviour {
 	void CreateEnemy(){
 		Vector3 spawn = GameObject.FindGameObjectWithTag ("GameController").GetComponent<EnemyController> ().patterns [wavePattern].spawnLocation;
 		Quaternion rotation = new Quaternion (0f, 0f, 0f, 0f);
-		GameObject enemy = (GameObject)Instantiate (alienPrefab, spawn, rotation);
+		GameObject enemy = Instantiate (alienPrefab, spawn, rotation);
 		enemy.GetComponent<Enemy> ().pattern = wavePattern;
 
 		if (formation == 0) {

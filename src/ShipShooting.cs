@@ -518,11 +518,11 @@ public class ShipShooting : MonoBehaviour {
         if (GameObject.FindGameObjectWithTag ("GameController").GetComponent<LevelController> ().playerUpgrades[15]) {
             for (int num = 0; num < 4; num++) {
                 if (num == 0) {
-                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - ((int) (GetComponent<ShipControl> ().currentHealth) + GetComponent<ShipControl> ().maxHealth - 10));
+                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - (GetComponent<ShipControl> ().currentHealth + GetComponent<ShipControl> ().maxHealth - 10));
                 } else if (num == 1) {
-                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - ((int) (GetComponent<ShipControl> ().currentHealth) + GetComponent<ShipControl> ().maxHealth - 10)) * 3;
+                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - (GetComponent<ShipControl> ().currentHealth + GetComponent<ShipControl> ().maxHealth - 10)) * 3;
                 } else {
-                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - ((int) (GetComponent<ShipControl> ().currentHealth) + GetComponent<ShipControl> ().maxHealth - 10)) * 4;
+                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - (GetComponent<ShipControl> ().currentHealth + GetComponent<ShipControl> ().maxHealth - 10)) * 4;
                 }
             }
         }
@@ -545,11 +545,11 @@ public class ShipShooting : MonoBehaviour {
         if (GameObject.FindGameObjectWithTag ("GameController").GetComponent<LevelController> ().playerUpgrades[15] && lowerCooldown) {
             for (int num = 0; num < 4; num++) {
                 if (num == 0) {
-                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - ((int) (GetComponent<ShipControl> ().currentHealth) + GetComponent<ShipControl> ().maxHealth - 10)) - 5;
+                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - (GetComponent<ShipControl> ().currentHealth + GetComponent<ShipControl> ().maxHealth - 10)) - 5;
                 } else if (num == 1) {
-                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - ((int) (GetComponent<ShipControl> ().currentHealth) + GetComponent<ShipControl> ().maxHealth - 10)) * 3 - 10;
+                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - (GetComponent<ShipControl> ().currentHealth + GetComponent<ShipControl> ().maxHealth - 10)) * 3 - 10;
                 } else {
-                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - ((int) (GetComponent<ShipControl> ().currentHealth) + GetComponent<ShipControl> ().maxHealth - 10)) * 4 - 20;
+                    bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay - (GetComponent<ShipControl> ().maxHealth - (GetComponent<ShipControl> ().currentHealth + GetComponent<ShipControl> ().maxHealth - 10)) * 4 - 20;
                 }
             }
         }
