@@ -108,8 +108,7 @@ public class ShipSelectController : MonoBehaviour
     void CreateShipGraphic()
     {
         ship = new GameObject("ShipSprite");
-        Sprite tmp = Resources.Load<Sprite>("Ships/Ship1/ship1");
-        ship.AddComponent<SpriteRenderer>().sprite = tmp;
+        ship.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Ships/Ship1/ship1");
         ship.transform.localScale += new Vector3(2, 2, 2);
         ship.transform.Translate(new Vector3(240, 550, 0));
     }
@@ -117,8 +116,7 @@ public class ShipSelectController : MonoBehaviour
     void ChangeShipGraphic()
     {
         // Mirrors whatever icon the chosen slot shows, so it follows the page.
-        Sprite tmp = GameObject.Find("slot" + ShipSlot.chosenSlot).GetComponent<ShipSlot>().transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
-        this.ship.GetComponent<SpriteRenderer>().sprite = tmp;
+        this.ship.GetComponent<SpriteRenderer>().sprite = GameObject.Find("slot" + ShipSlot.chosenSlot).GetComponent<ShipSlot>().transform.GetChild(0).GetComponent<SpriteRenderer>().sprite;
 
     }
 

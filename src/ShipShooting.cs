@@ -141,10 +141,6 @@ public class ShipShooting : MonoBehaviour {
     }
     void TimersInit () {
         currentWeapon = 0;
-        int[] timerOffset = new int[4];
-        for (int i = 0; i < 4; i++) {
-            timerOffset[i] = i;
-        }
         for (int num = 0; num < 4; num++) {
             bulletTimerMax[num] = wcScript.weapons[PlayerPrefs.GetInt ("WeaponInSlot" + (num + 1))].shootDelay;
         }
@@ -510,7 +506,6 @@ public class ShipShooting : MonoBehaviour {
     /// every M + 1 frames, and every frame when M is below 0.
     /// </summary>
     int TimerUpdate (int currentWeapon) {
-        int bulletTimer = 0;
         this.bulletTimer[currentWeapon]--;
 
         // The expression reduces to 10 - currentHealth. At 4 health, delays shrink by 6 frames on
@@ -559,8 +554,7 @@ public class ShipShooting : MonoBehaviour {
             this.bulletTimer[currentWeapon] = Mathf.Max (0, bulletTimerMax[currentWeapon]);
         }
 
-        bulletTimer = this.bulletTimer[currentWeapon];
-        return bulletTimer;
+        return this.bulletTimer[currentWeapon];
     }
     void InitGuns () {
         ShipController shipController = GameObject.FindGameObjectWithTag ("GameController").GetComponent<ShipController> ();
