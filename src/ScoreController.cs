@@ -18,7 +18,7 @@ public class ScoreController : MonoBehaviour
         GameObject.Find("Text").GetComponent<Text>().text = "Score:\n" + PlayerPrefs.GetInt("Kills", 0);
 		// The same Kills value that is displayed is posted to the leaderboard each time this scene
 		// starts.
-		GooglePlayScript.AddScoreToLeaderboard("LEADERBOARD_ID_PLACEHOLDER", PlayerPrefs.GetInt("Kills", 0));
+		GooglePlayScript.AddScoreToLeaderboard(GPGSIds.leaderboard_top_scores, PlayerPrefs.GetInt("Kills", 0));
 	}
 	
 	// Update is called once per frame
