@@ -40,12 +40,12 @@ public class Loot : MonoBehaviour
 
     void LoadUnlockedWeapons()
     {
-        int ch;
+        int stored;
         // A weapon counts as locked only while its key is missing.
         for (int i = 0; i < 20; i++)
         {
-            ch = PlayerPrefs.GetInt("WeaponUnlocked" + i, -1);
-            if (ch == -1)
+            stored = PlayerPrefs.GetInt("WeaponUnlocked" + i, -1);
+            if (stored == -1)
             {
                 lockedWeapons.Add(i);
             }

@@ -127,10 +127,10 @@ public class ShipControl : MonoBehaviour
                 {
                     currentHealth = 1;
                     this.gameObject.GetComponent<ShipShooting>().shieldAmount = 1;
-                    GameObject tmp = Instantiate(Resources.Load<GameObject>("Weapons/Type 4/PlayerShield"));
-                    tmp.transform.parent = this.gameObject.transform;
+                    GameObject shield = Instantiate(Resources.Load<GameObject>("Weapons/Type 4/PlayerShield"));
+                    shield.transform.parent = this.gameObject.transform;
                     // Named so the shield-hit branch can find it by name.
-                    tmp.name = "PlayerShield";
+                    shield.name = "PlayerShield";
                     restored = true;
                 }
             }

@@ -103,8 +103,8 @@ public class Slot : MonoBehaviour
             // Choosing another equip slot moves the row marker back to the first row, so the row
             // selection always starts at 1.
             GameObject border2 = GameObject.Find("WeaponChoose");
-            GameObject border3 = GameObject.Find("slot1");
-            border2.transform.position = new Vector3(border3.transform.position.x, border3.transform.position.y,
+            GameObject firstSlot = GameObject.Find("slot1");
+            border2.transform.position = new Vector3(firstSlot.transform.position.x, firstSlot.transform.position.y,
                 -1);
             chosenSlot = 1;
         }

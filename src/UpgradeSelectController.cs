@@ -12,7 +12,7 @@ public class UpgradeSelectController : MonoBehaviour
     public Button btnAccept;
 
     GameObject ship;
-    int[] avalibleUpdates;
+    int[] availableUpgrades;
     string[] descriptions = new string[18];
     Sprite[] icons = new Sprite[18];
     int[] threeUpgrades = new int[3];
@@ -28,7 +28,7 @@ public class UpgradeSelectController : MonoBehaviour
         LoadActualUpgrades();
         // Sized before LoadAvailableUpgrades fills it, so every id from 0 to 17 not already owned
         // gets exactly one slot. With 5 owned it holds 13 ids.
-        avalibleUpdates = new int[18 - actualUpgrades.Count];
+        availableUpgrades = new int[18 - actualUpgrades.Count];
         LoadAvailableUpgrades();
 
         btnAccept.GetComponent<Button>().onClick.AddListener(Accept);
@@ -75,11 +75,11 @@ public class UpgradeSelectController : MonoBehaviour
     /// </summary>
     void LoadActualUpgrades()
     {
-        int ch;
+        int stored;
         for (int i = 0; i < 18; i++)
         {
-            ch = PlayerPrefs.GetInt("HavingUpgrade" + i, -1);
-            if (ch != -1)
+            stored = PlayerPrefs.GetInt("HavingUpgrade" + i, -1);
+            if (stored != -1)
             {
                 actualUpgrades.Add(i);
             }
@@ -91,21 +91,21 @@ public class UpgradeSelectController : MonoBehaviour
     /// </summary>
     void LoadAvailableUpgrades()
     {
-        int tmp = 0;
+        int count = 0;
 
         for (int i = 0; i < 18; i++)
         {
             // The array starts as all zeros, so id 0 already looks present here. If 0 is not
             // owned, the last slot stays 0, which still yields the right set.
-            if (!CheckIfInActualUpdates(i) && !CheckIfInAvailableUpdates(i))
+            if (!CheckIfInActualUpgrades(i) && !CheckIfInAvailableUpgrades(i))
             {
-                avalibleUpdates[tmp] = i;
-                tmp++;
+                availableUpgrades[count] = i;
+                count++;
             }
         }
     }
 
-    bool CheckIfInActualUpdates(int _value)
+    bool CheckIfInActualUpgrades(int _value)
     {
         bool exist = false;
         for (int i = 0; i < actualUpgrades.Count; i++)
@@ -122,12 +122,12 @@ public class UpgradeSelectController : MonoBehaviour
     /// <summary>
     /// Linear scan, which is fine for at most 18 entries.
     /// </summary>
-    bool CheckIfInAvailableUpdates(int _value)
+    bool CheckIfInAvailableUpgrades(int _value)
     {
         bool exist = false;
-        for (int i = 0; i < avalibleUpdates.Length; i++)
+        for (int i = 0; i < availableUpgrades.Length; i++)
         {
-            if (_value == avalibleUpdates[i])
+            if (_value == availableUpgrades[i])
             {
                 exist = true;
                 break;
@@ -161,19 +161,19 @@ public class UpgradeSelectController : MonoBehaviour
     {
         // The first pick is free. The later ones retry until they differ, giving three distinct
         // upgrades when the pool holds three.
-        if (avalibleUpdates.Length == 0) return;
-        threeUpgrades[0] = avalibleUpdates[Random.Range(0, avalibleUpdates.Length)];
+        if (availableUpgrades.Length == 0) return;
+        threeUpgrades[0] = availableUpgrades[Random.Range(0, availableUpgrades.Length)];
 
 
         do
         {
-            threeUpgrades[1] = avalibleUpdates[Random.Range(0, avalibleUpdates.Length)];
-        } while (threeUpgrades[1] == threeUpgrades[0] && avalibleUpdates.Length > 1);
+            threeUpgrades[1] = availableUpgrades[Random.Range(0, availableUpgrades.Length)];
+        } while (threeUpgrades[1] == threeUpgrades[0] && availableUpgrades.Length > 1);
 
         do
         {
-            threeUpgrades[2] = avalibleUpdates[Random.Range(0, avalibleUpdates.Length)];
-        } while ((threeUpgrades[2] == threeUpgrades[0] || threeUpgrades[2] == threeUpgrades[1]) && avalibleUpdates.Length > 2);
+            threeUpgrades[2] = availableUpgrades[Random.Range(0, availableUpgrades.Length)];
+        } while ((threeUpgrades[2] == threeUpgrades[0] || threeUpgrades[2] == threeUpgrades[1]) && availableUpgrades.Length > 2);
 
         Debug.Log("upgrades:" + threeUpgrades[0] + "'" + threeUpgrades[1] + "'" + threeUpgrades[2]);
     }
